@@ -46,6 +46,10 @@ namespace CalteZa
             this.userinfo.key_nickname = "user";
             this.userinfo.key_type = 0;
             this.userinfo.key_xingzuo_index = 0;
+
+            setupCards();
+            setupDailyFortune();
+            setupWeekWords();
         }
 
         private static readonly GameCore instance = new GameCore();
