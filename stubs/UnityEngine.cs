@@ -115,11 +115,11 @@ public static class PlayerPrefs
 // Files beside the program: .txt, .png, or .prefab (out of the scene) with a component type a line.
 public static class Resources
 {
-    public static T Load<T>(string path) where T : Object => Load(path) as T;
-    public static Object Load(string path) => LoadAll<Object>(Path.GetDirectoryName(path)).FirstOrDefault(o => o.name == Path.GetFileName(path));
+    static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-    public static T[] LoadAll<T>(string path) where T : Object =>
-        Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", path)).Select(Read).OfType<T>().ToArray();
+    public static T Load<T>(string path) where T : Object => Load(path) as T;
+    public static Object Load(string path) => Directory.GetFiles(Path.Combine(root, Path.GetDirectoryName(path)), Path.GetFileName(path) + ".*").Select(Read).FirstOrDefault();
+    public static T[] LoadAll<T>(string path) where T : Object => Directory.GetFiles(Path.Combine(root, path)).Select(Read).OfType<T>().ToArray();
 
     static Object Read(string file)
     {
