@@ -30,6 +30,8 @@ public class JobTests
         string[] words = Resources.Load<TextAsset>("Texts/week_words").text.Split('\n');
         new System.Random(PlayerPrefs.GetInt("SEED")).Shuffle(words);
         Assert.Equal(words[5], core.GetWeekWord());
+        core.ARCurrentDate = new DateTime(2024, 12, 31);
+        Assert.Equal("365", core.GetDailyFortune().description);
         Assert.Equal((53, 1), (GameCore.GetIso8601WeekOfYear(new DateTime(2021, 1, 3)), GameCore.GetIso8601WeekOfYear(new DateTime(2018, 12, 31))));
     }
 

@@ -136,8 +136,8 @@ namespace CalteZa
             if (userinfo != null && this.ARHasDate)
             {
                 // Each sign has 365 rows. For example, sign 2 on February 1 gives 31 + 2 * 365 =
-                // 761.
-                return this.astro[this.ARCurrentDate.DayOfYear - 1 + userinfo.key_xingzuo_index * 365];
+                // 761. December 31 of a leap year reads the 365th row.
+                return this.astro[Math.Min(this.ARCurrentDate.DayOfYear, 365) - 1 + userinfo.key_xingzuo_index * 365];
             }
             else
             {
