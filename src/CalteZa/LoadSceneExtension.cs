@@ -11,7 +11,6 @@ namespace CalteZa
         {
 
             // Needs a Fading component on the main camera. Start it with StartCoroutine.
-            Camera cam = Camera.main;
             Fading fading = Camera.main.GetComponent<Fading>();
             fading.BeginFade(1);
             // The scene switches only after fadeDuration seconds.
