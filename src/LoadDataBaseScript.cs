@@ -95,7 +95,7 @@ public class LoadDataBaseScript : MonoBehaviour
 	{
 		// Updated first because currentARProduct chooses the dataset below.
 		gameObject.GetComponent<NativeCommunicationScript> ().UpdateUserInfo ();
-		Vuforia.DataSet dataset = initialDataSet (CalteZa.GameCore.Instance.currentARProduct);
+		initialDataSet (CalteZa.GameCore.Instance.currentARProduct);
 
 		if (CalteZa.GameCore.Instance.currentARProduct == "birthday") {
 			setupBirthdayDatas ();
